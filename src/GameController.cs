@@ -113,6 +113,7 @@ public class GameController : MonoBehaviour {
         OctopusController.UpdateSkin();
         SoundController.ChangeBmg("menu", MenuSound);
         AdsController.Instance.ShowBanner();
+        DailyReward.FirstShow();
     }
 
     /// <summary>

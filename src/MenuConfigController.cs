@@ -1,4 +1,5 @@
 using DG.Tweening;
+using Facebook;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -228,6 +229,15 @@ public class MenuConfigController : MonoBehaviour
 	
 	public void SwitchLogin()
 	{
+		if (FacebookLogin.IsLoggedIn)
+		{
+			FacebookLogin.LogOut();
+			OnLogout();
+		}
+		else
+		{
+			FacebookLogin.LogIn(OnLogin);
+		}
 	}
 
 	public void OnLogin(bool success)

@@ -4,7 +4,6 @@ using DG.Tweening;
 using Spine;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using AnimationState = Spine.AnimationState;
 
 public class OctopusController : MonoBehaviour

@@ -1,0 +1,5 @@
+public enum AdType
+{
+    Ressurect,
+    DoubleCoin
+}

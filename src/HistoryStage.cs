@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class HistoryStage
+{
+    public HistoryMission[] Missions;
+    public int Prize;
+}

@@ -1,0 +1,6 @@
+public enum ItemType
+{
+    GreenPotion,
+    YellowPotion,
+    Shield
+}

@@ -1,0 +1,11 @@
+public enum MissionType
+{
+    GetCoins,
+    GetHeight,
+    AccumulateCoins,
+    AccumulateHeight,
+    SpendCoins,
+    NoCoins,
+    NoItems,
+    UseItems
+}

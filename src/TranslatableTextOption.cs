@@ -1,0 +1,9 @@
+public enum TranslatableTextOption
+{
+    Shop,
+    Exit,
+    NewRecord,
+    Equip,
+    Equipped,
+    Complete
+}

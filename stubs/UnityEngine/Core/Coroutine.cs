@@ -1,0 +1,30 @@
+// Stands in for UnityEngine's YieldInstruction, Coroutine and WaitForSeconds.
+using System.Collections;
+
+namespace UnityEngine;
+
+public class YieldInstruction { }
+
+// A running coroutine; Engine steps it once a frame when it is due.
+public sealed class Coroutine : YieldInstruction
+{
+	internal readonly MonoBehaviour owner;
+	internal readonly IEnumerator routine;
+	internal bool done;
+	internal int frame;
+	internal double until;
+	internal Coroutine wait;
+
+	internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+	{
+		this.owner = owner;
+		this.routine = routine;
+	}
+}
+
+public sealed class WaitForSeconds : YieldInstruction
+{
+	internal readonly float seconds;
+
+	public WaitForSeconds(float seconds) { this.seconds = seconds; }
+}

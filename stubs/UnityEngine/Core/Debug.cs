@@ -1,0 +1,9 @@
+// Stands in for UnityEngine.Debug: the log, written to standard error.
+using System;
+
+namespace UnityEngine;
+
+public static class Debug
+{
+	public static void Log(object message) => Console.Error.WriteLine(message);
+}
