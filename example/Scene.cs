@@ -348,9 +348,11 @@ public static class Scene
         result.CollectedAmount = Label("CollectedAmount", result.CoinsCollected.transform);
         result.DoubleCoins = Obj("DoubleCoinsOption", items);
         Btn("DoubleCoins", result.DoubleCoins.transform, () => result.UseDuplicateCoins(), () => controller.ShowDoubleAd());
-        result.HighScore = Obj("NewHighScore", items);
+        // One item holds both scores, so showing the items keeps Show's choice between them.
+        var scores = Obj("Scores", items).transform;
+        result.HighScore = Obj("NewHighScore", scores);
         Translated("NewRecordText", result.HighScore.transform, TranslatableTextOption.NewRecord);
-        result.RegularScore = Obj("RegularScore", items);
+        result.RegularScore = Obj("RegularScore", scores);
         result.HighScoreText = Label("HighScoreText", result.RegularScore.transform);
         result.FacebookButtonImage = Add<Image>("FacebookShare", items);
         Btn("Collect", items, () => controller.FinishResult());
