@@ -27,7 +27,6 @@ public static class Scene
     {
         // The kept singletons come first, so their Awake runs before anything that reads them.
         var inventory = Add<InventoryManager>("InventoryManager", null);
-        inventory.Pearl = 0;
         inventory.GreenPotion = 1;
         inventory.YellowPotion = 1;
         inventory.Shield = 1;
@@ -37,9 +36,7 @@ public static class Scene
         var sound = Add<SoundController>("SoundController", null);
         sound.MusicSource = sound.gameObject.AddComponent<AudioSource>();
         sound.SfxSource = sound.gameObject.AddComponent<AudioSource>();
-        sound.Effects = Array.ConvertAll(Effects, Clip);
-        sound.SfxVolume = 1f;
-        sound.BmgVolume = 1f;
+        sound.Effects = Array.ConvertAll(Effects, name => new AudioClip(name));
 
         var english = Language("English");
         var language = Add<LanguageController>("LanguageController", null);
@@ -135,9 +132,8 @@ public static class Scene
             stamina.BackStamina[i] = Add<Image>("StaminaBack" + i, staminaHolder);
             stamina.StaminaBars[i] = Add<Image>("StaminaBar" + i, stamina.BackStamina[i].transform);
         }
-        stamina.NormalStamina = Art("stamina");
-        stamina.GreenStamina = Art("stamina_green");
-        stamina.BlueStamina = Art("stamina_blue");
+        stamina.NormalStamina = new Sprite("stamina");
+        stamina.GreenStamina = new Sprite("stamina_green");
         stamina.StaminaRegenTime = 3f;
         stamina.ActiveColor = Color.white;
         stamina.LoadingColor = Color.gray;
@@ -166,8 +162,8 @@ public static class Scene
         controller.ResultController = result;
         controller.DailyReward = daily;
         controller.MenuItemsOnGameCanvas = itemsOnGame;
-        controller.MenuSound = Clip("menu");
-        controller.GameplaySound = Clip("game");
+        controller.MenuSound = new AudioClip("menu");
+        controller.GameplaySound = new AudioClip("game");
         controller.AguaComeco = Obj("AguaComeco", octopus.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
         controller.SpawnParticle = Engine.MakePrefab(Obj("SpawnParticle", null, typeof(ParticleSystem)));
     }
@@ -193,15 +189,14 @@ public static class Scene
         }
         missions.ClaimButton = Btn("ClaimMissions", items, () => missions.GetNewMissions());
         missions.ClaimButtonImage = missions.ClaimButton.GetComponent<Image>();
-        missions.ClaimButtonOn = Art("claim_on");
-        missions.ClaimButtonOff = Art("claim_off");
+        missions.ClaimButtonOn = new Sprite("claim_on");
+        missions.ClaimButtonOff = new Sprite("claim_off");
         missions.PrizeText = Label("MissionPrize", items);
         Btn("CloseMissions", items, () => missions.Hide());
         missions.UiController.Items = Children(items);
         var finished = new GameObject("FinishedMission", typeof(RectTransform));
         finished.transform.SetParent(panel);
         missions.FinishedTransform = (RectTransform)finished.transform;
-        missions.FinishedTransform.anchoredPosition = new Vector2(350, 0);
         missions.FinishedMissionText = Label("FinishedMissionText", finished.transform);
 
         // One mission prefab for each kind but SpendCoins: this program has no store.
@@ -242,7 +237,6 @@ public static class Scene
         body.gravityScale = 0f;
         body.drag = 2f;
         var colliders = go.GetComponents<CircleCollider2D>();
-        colliders[0].radius = 0.5f;
         colliders[1].radius = 1f;
         colliders[1].isTrigger = true;
         var octopus = go.GetComponent<OctopusController>();
@@ -256,7 +250,6 @@ public static class Scene
         octopus.SemiCircle = Add<SpriteRenderer>("SemiCircle", go.transform);
         var line = Add<inpulseLineController>("AimLine", null);
         line.Line = line.gameObject.AddComponent<LineRenderer>();
-        line.Line.positionCount = 2;
         line.LineBase = Obj("LineBase", line.transform).transform;
         line.LinePoint = Obj("LinePoint", line.transform).transform;
         octopus.LineController = line;
@@ -295,8 +288,8 @@ public static class Scene
         config.WaterToggleAnimator = performance.gameObject.AddComponent<Animator>();
         config.PerformanceOption = Label("PerformanceText", performance.transform);
         config.FacebookImage = Btn("Facebook", items, () => config.SwitchLogin()).GetComponent<Image>();
-        config.LoginFacebook = Art("facebook_login");
-        config.LogoutFacebook = Art("facebook_logout");
+        config.LoginFacebook = new Sprite("facebook_login");
+        config.LogoutFacebook = new Sprite("facebook_logout");
         config.FacebookImage.sprite = config.LoginFacebook;
         Btn("FacebookPage", items, () => config.OpenFacebook());
         Btn("CloseConfig", items, () => config.Hide());
@@ -325,7 +318,7 @@ public static class Scene
         cont.VideoTimerFill = Add<Image>("VideoTimer", cont.VideoOption.transform);
         cont.VideoTimer = 5f;
         cont.SmallPotionOption = Btn("SmallPotion", cont.VideoOption.transform, () => cont.UsePotion()).GetComponent<Image>();
-        cont.GrayPotion = Art("potion_gray");
+        cont.GrayPotion = new Sprite("potion_gray");
         cont.SmallPotionAmountHolder = Obj("SmallPotionAmountHolder", cont.SmallPotionOption.transform);
         cont.SmallPotionAmount = Label("SmallPotionAmount", cont.SmallPotionAmountHolder.transform);
         cont.PotionOption = Obj("PotionOption", items);
@@ -354,7 +347,6 @@ public static class Scene
         Translated("NewRecordText", result.HighScore.transform, TranslatableTextOption.NewRecord);
         result.RegularScore = Obj("RegularScore", scores);
         result.HighScoreText = Label("HighScoreText", result.RegularScore.transform);
-        result.FacebookButtonImage = Add<Image>("FacebookShare", items);
         Btn("Collect", items, () => controller.FinishResult());
         result.UiController.Items = Children(items);
     }
@@ -372,7 +364,6 @@ public static class Scene
         for (var y = from; y <= to; y += 3)
         {
             var coin = Place("Coin", terrain, 0, y, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(CoinController));
-            coin.GetComponent<CircleCollider2D>().radius = 0.5f;
             coin.GetComponent<CircleCollider2D>().isTrigger = true;
         }
     }
@@ -389,8 +380,8 @@ public static class Scene
     {
         var baiacu = Place("Baiacu", terrain, x, y, typeof(SpriteRenderer), typeof(BaiacuScript)).GetComponent<BaiacuScript>();
         baiacu.gameObject.AddComponent<CircleCollider2D>().radius = 0.6f;
-        baiacu.Small = Art("baiacu_small");
-        baiacu.Big = Art("baiacu_big");
+        baiacu.Small = new Sprite("baiacu_small");
+        baiacu.Big = new Sprite("baiacu_big");
         baiacu.DelayTime = 1f;
         baiacu.SmallTime = 2f;
         baiacu.BigTime = 2f;
@@ -409,7 +400,7 @@ public static class Scene
         espada.Right = true;
         espada.GetComponent<MoveTransform>().MoveSpeed = new Vector3(6, 0, 0);
         espada.SpineRenderer = Add<SpriteRenderer>("EspadaSprite", espada.transform);
-        espada.Spine = Art("espada_awake");
+        espada.Spine = new Sprite("espada_awake");
         espada.SleepingEye = Obj("SleepingEye", espada.transform, typeof(SpriteRenderer));
     }
 
@@ -515,16 +506,6 @@ public static class Scene
             children[i].SetActive(false);
         }
         return children;
-    }
-
-    static Sprite Art(string name)
-    {
-        return new Sprite { name = name };
-    }
-
-    static AudioClip Clip(string name)
-    {
-        return new AudioClip { name = name };
     }
 
     static LanguageOption Language(string file)

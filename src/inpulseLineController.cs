@@ -11,11 +11,6 @@ public class inpulseLineController : MonoBehaviour
 
     public LineRenderer Line;
 
-    private void Awake()
-    {
-        Line.positionCount = 2;
-    }
-
     private void LateUpdate()
     {
         Line.SetPosition(0, LineBase.position);

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace DG.Tweening;
 
-public enum Ease { Unset, Linear, OutQuad, OutElastic, InOutElastic }
+public enum Ease { Unset, Linear, OutElastic, InOutElastic }
 
 public enum ScrambleMode { None, Numerals }
 
@@ -29,7 +29,7 @@ public static class DOTween
 
     internal static void ResetState() => _tweens = new List<Tween>();
 
-    // Eased progress for t in 0..1 (OutQuad unless set).
+    // Eased progress for t in 0..1 (out-quadratic unless set).
     internal static float Eval(Ease ease, float t)
     {
         switch (ease)

@@ -21,7 +21,7 @@ public class AdSize
     public static readonly AdSize SmartBanner = new AdSize();
 }
 
-public enum AdPosition { Top, Bottom }
+public enum AdPosition { Bottom }
 
 public class AdFailedToLoadEventArgs : EventArgs
 {

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine's script attributes; only RequireComponent has an effect (AddComponent).
+// Stands in for UnityEngine's script attributes; only SerializeField has an effect (Instantiate).
 using System;
 
 namespace UnityEngine;
@@ -12,8 +12,7 @@ public sealed class ContextMenu : Attribute
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 public sealed class RequireComponent : Attribute
 {
-	internal readonly Type type;
-	public RequireComponent(Type type) { this.type = type; }
+	public RequireComponent(Type type) { }
 }
 
 [AttributeUsage(AttributeTargets.Class)]

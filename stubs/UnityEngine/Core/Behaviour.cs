@@ -17,6 +17,4 @@ public class Behaviour : Component
 			Engine.Refresh(this);
 		}
 	}
-
-	public bool isActiveAndEnabled => _enabled && !destroyed && gameObject.activeInHierarchy;
 }

@@ -13,7 +13,6 @@ public sealed class Coroutine : YieldInstruction
 	internal bool done;
 	internal int frame;
 	internal double until;
-	internal Coroutine wait;
 
 	internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 	{

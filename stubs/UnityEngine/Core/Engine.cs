@@ -214,8 +214,7 @@ public static class Engine
 		if (method == null) return;
 		try
 		{
-			var result = method.Invoke(c, method.GetParameters().Length == 0 ? null : new[] { arg });
-			if (result is IEnumerator routine && c is MonoBehaviour m) StartCoroutine(m, routine);
+			method.Invoke(c, method.GetParameters().Length == 0 ? null : new[] { arg });
 		}
 		catch (TargetInvocationException e) { Debug.Log($"{c.GetType().Name}.{message}: {e.InnerException}"); }
 	}
@@ -278,7 +277,7 @@ public static class Engine
 	private static bool Due(Coroutine c)
 	{
 		if (!c.done && (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy)) c.done = true;
-		return !c.done && _frame >= c.frame && _now + 1e-6 >= c.until && (c.wait == null || c.wait.done);
+		return !c.done && _frame >= c.frame && _now + 1e-6 >= c.until;
 	}
 
 	// Runs the routine to its next yield and notes when it is due again.
@@ -291,6 +290,5 @@ public static class Engine
 		var y = c.routine.Current;
 		c.frame = _frame + 1;
 		c.until = y is WaitForSeconds w ? _now + w.seconds : 0;
-		c.wait = y as Coroutine ?? (y is IEnumerator inner ? StartCoroutine(c.owner, inner) : null);
 	}
 }

@@ -40,8 +40,6 @@ public class GameObject : Object
 
 	public Component AddComponent(Type type)
 	{
-		foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-			if (components.Find(c => !c.destroyed && r.type.IsInstanceOfType(c)) == null) AddComponent(r.type);
 		var added = Add(type);
 		Engine.Added(added);
 		return added;

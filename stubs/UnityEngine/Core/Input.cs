@@ -1,6 +1,4 @@
 // Stands in for UnityEngine's Input, Touch and TouchPhase; the host sets the state before a frame.
-using System;
-
 namespace UnityEngine;
 
 public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -15,7 +13,8 @@ public struct Touch
 public static class Input
 {
 	private static bool _pressed, _wasPressed;
-	private static Touch[] _touches = new Touch[0];
+	// The host plays with the mouse: no touches.
+	private static readonly Touch[] _touches = new Touch[0];
 
 	public static Vector3 mousePosition { get; private set; }
 	public static int touchCount => _touches.Length;
@@ -33,21 +32,11 @@ public static class Input
 		_pressed = pressed;
 	}
 
-	// Stand-in, the host's side: the touches for the next frame. After each frame, ended and
-	// canceled touches go and the others turn Stationary.
-	public static void SetTouches(params Touch[] touches) => _touches = (Touch[])touches.Clone();
-
-	internal static void EndFrame()
-	{
-		_wasPressed = _pressed;
-		_touches = Array.ConvertAll(Array.FindAll(_touches, t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled),
-			t => new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary });
-	}
+	internal static void EndFrame() => _wasPressed = _pressed;
 
 	internal static void Reset()
 	{
 		mousePosition = Vector3.zero;
 		_pressed = _wasPressed = false;
-		_touches = new Touch[0];
 	}
 }

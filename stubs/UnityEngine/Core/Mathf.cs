@@ -10,7 +10,6 @@ public static class Mathf
 	public const float Deg2Rad = MathF.PI / 180f;
 
 	public static float Abs(float f) => MathF.Abs(f);
-	public static int Abs(int i) => Math.Abs(i);
 	public static float Max(float a, float b) => a > b ? a : b;
 	public static int Max(int a, int b) => a > b ? a : b;
 	public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;

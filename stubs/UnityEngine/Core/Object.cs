@@ -27,7 +27,6 @@ public class Object
 	public override bool Equals(object other) => ReferenceEquals(this, other) || other is null && destroyed;
 	public override int GetHashCode() => base.GetHashCode();
 
-	public static T Instantiate<T>(T original) where T : Object => Clone(original, null, null);
 	public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, null);
 	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		=> Clone(original, null, (position, rotation));

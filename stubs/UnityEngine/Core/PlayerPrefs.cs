@@ -28,9 +28,7 @@ public static class PlayerPrefs
 		get
 		{
 			if (_store != null) return _store;
-			try { _store = File.Exists(FilePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath)) : null; }
-			catch (JsonException) { _store = null; }
-			return _store ??= new Store();
+			return _store = File.Exists(FilePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath)) : new Store();
 		}
 	}
 

@@ -1,13 +1,8 @@
-// Stands in for UnityEngine.Animator: keeps the bool parameters set, plays nothing.
-using System.Collections.Generic;
-
+// Stands in for UnityEngine.Animator: plays nothing.
 namespace UnityEngine;
 
 public class Animator : Behaviour
 {
-    private readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
-
-    public void SetBool(string name, bool value) => _bools[name] = value;
-    public bool GetBool(string name) => _bools.TryGetValue(name, out var v) && v;
+    public void SetBool(string name, bool value) { }
     public void SetTrigger(string name) { }
 }

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine's AudioClip and AudioSource: they keep what would be heard.
+// Stands in for UnityEngine's AudioClip and AudioSource: nothing is heard.
 namespace UnityEngine;
 
 public class AudioClip : Object
@@ -11,14 +11,9 @@ public class AudioSource : Behaviour
     public AudioClip clip;
     public float volume = 1f;
     public bool loop;
-    private bool _paused;
 
-    public bool isPlaying { get; private set; }
-    // Stand-in: the clip last given to PlayOneShot.
-    public AudioClip lastOneShot { get; private set; }
-
-    public void Play() { isPlaying = clip != null; _paused = false; }
-    public void Pause() { _paused = isPlaying; isPlaying = false; }
-    public void UnPause() { isPlaying |= _paused; _paused = false; }
-    public void PlayOneShot(AudioClip clip, float volumeScale = 1f) => lastOneShot = clip;
+    public void Play() { }
+    public void Pause() { }
+    public void UnPause() { }
+    public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 }
