@@ -1,5 +1,5 @@
 // The engine's part that stands for the player and the screen: it runs frames, turns swipes into
-// mouse input, presses named buttons, moves sliders and toggles, ends ads and reads the screen.
+// mouse input or touches, presses named buttons, moves sliders and toggles, ends ads and reads the screen.
 using System.Globalization;
 using System.Text;
 using GoogleMobileAds.Api;
@@ -45,6 +45,22 @@ public static class Host
         Input.SetMouse(to, true);
         Frames(1);
         Input.SetMouse(to, false);
+        Frames(1);
+    }
+
+    /// <summary>
+    /// The swipe made with one finger: it begins on the octopus, moves by dx, dy screen pixels and
+    /// ends, one frame each.
+    /// </summary>
+    public static void Touch(float dx, float dy)
+    {
+        var from = ToScreen(GameController.Instance.OctopusController.transform.position);
+        Input.SetTouches(new Touch { fingerId = 0, position = from, phase = TouchPhase.Began });
+        Frames(1);
+        var to = new Vector2(from.x + dx, from.y + dy);
+        Input.SetTouches(new Touch { fingerId = 0, position = to, phase = TouchPhase.Moved });
+        Frames(1);
+        Input.SetTouches(new Touch { fingerId = 0, position = to, phase = TouchPhase.Ended });
         Frames(1);
     }
 
@@ -159,6 +175,9 @@ public static class Host
                 break;
             case "swipe":
                 Swipe(Number(words[1]), Number(words[2]));
+                break;
+            case "touch":
+                Touch(Number(words[1]), Number(words[2]));
                 break;
             case "click":
                 done = Click(words[1]);

@@ -101,6 +101,35 @@ public class RunTests : Play
         Assert.Equal(0, Stamina.CurrentStamina);
     }
 
+    static Touch Finger(int id, Vector2 position, TouchPhase phase) => new Touch { fingerId = id, position = position, phase = phase };
+
+    [Fact]
+    public void TouchOnTheOctopusStartsTheRunAndOtherFingersAreSkipped()
+    {
+        Start();
+        Host.Click("CloseDaily");
+        Host.Touch(0, 400);
+        Host.Frames(30);
+        Assert.True(Game.Started);
+        Assert.Equal(2, Stamina.CurrentStamina);
+
+        // Finger 0 swipes up; finger 1, which begins low on the left meanwhile, is not followed.
+        Vector2 at = Host.ToScreen(Octopus.transform.position);
+        var up = at + new Vector2(0, 400);
+        Input.SetTouches(Finger(0, at, TouchPhase.Began));
+        Host.Frames(1);
+        Input.SetTouches(Finger(0, up, TouchPhase.Moved), Finger(1, new Vector2(100, 300), TouchPhase.Began));
+        Host.Frames(1);
+        Assert.True(Game.Swiping);
+        Assert.Equal(0, Game.FingerId);
+        Input.SetTouches(Finger(0, up, TouchPhase.Ended), Finger(1, new Vector2(100, 300), TouchPhase.Stationary));
+        Host.Frames(1);
+        Assert.False(Game.Swiping);
+        Assert.Equal(0f, Octopus.Rigidbody2D.velocity.x);
+        Assert.True(Octopus.Rigidbody2D.velocity.y > 5f);
+        Assert.Equal(1, Stamina.CurrentStamina);
+    }
+
     [Fact]
     public void StaminaComesBackOnePointPerRegenTime()
     {

@@ -13,8 +13,7 @@ public struct Touch
 public static class Input
 {
 	private static bool _pressed, _wasPressed;
-	// The host plays with the mouse: no touches.
-	private static readonly Touch[] _touches = new Touch[0];
+	private static Touch[] _touches = new Touch[0];
 
 	public static Vector3 mousePosition { get; private set; }
 	public static int touchCount => _touches.Length;
@@ -32,11 +31,24 @@ public static class Input
 		_pressed = pressed;
 	}
 
-	internal static void EndFrame() => _wasPressed = _pressed;
+	// Stand-in, the host's side: the touches for the next frame.
+	public static void SetTouches(params Touch[] touches) => _touches = touches;
+
+	// After a frame an ended or canceled touch goes; the others stay where they are.
+	internal static void EndFrame()
+	{
+		_wasPressed = _pressed;
+		_touches = System.Array.FindAll(_touches, t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled);
+		for (var i = 0; i < _touches.Length; i++)
+		{
+			_touches[i].phase = TouchPhase.Stationary;
+		}
+	}
 
 	internal static void Reset()
 	{
 		mousePosition = Vector3.zero;
 		_pressed = _wasPressed = false;
+		_touches = new Touch[0];
 	}
 }
