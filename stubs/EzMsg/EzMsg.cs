@@ -6,16 +6,16 @@ namespace Ez.Msg;
 
 public static class EzMsg
 {
-    // Calls action on every component of go that implements T.
-    public static void Send<T>(this GameObject go, Action<T> action)
-    {
-        foreach (var c in go.GetComponents<T>()) action(c);
-    }
+	// Calls action on every component of go that implements T.
+	public static void Send<T>(this GameObject go, Action<T> action)
+	{
+		foreach (var c in go.GetComponents<T>()) action(c);
+	}
 
-    // The answer of the first component of go that implements T, or fallback when there is none.
-    public static R Request<T, R>(this GameObject go, Func<T, R> request, R fallback)
-    {
-        var all = go.GetComponents<T>();
-        return all.Length > 0 ? request(all[0]) : fallback;
-    }
+	// The answer of the first component of go that implements T, or fallback when there is none.
+	public static R Request<T, R>(this GameObject go, Func<T, R> request, R fallback)
+	{
+		var all = go.GetComponents<T>();
+		return all.Length > 0 ? request(all[0]) : fallback;
+	}
 }

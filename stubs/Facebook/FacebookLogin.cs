@@ -5,14 +5,14 @@ namespace Facebook;
 
 public static class FacebookLogin
 {
-    public static bool IsLoggedIn { get; private set; }
+	public static bool IsLoggedIn { get; private set; }
 
-    public static void LogIn(Action<bool> done)
-    {
-        IsLoggedIn = true;
-        done?.Invoke(true);
-    }
+	public static void LogIn(Action<bool> done)
+	{
+		IsLoggedIn = true;
+		done?.Invoke(true);
+	}
 
-    public static void LogOut() => IsLoggedIn = false;
-    internal static void ResetState() => IsLoggedIn = false;
+	public static void LogOut() => IsLoggedIn = false;
+	internal static void ResetState() => IsLoggedIn = false;
 }

@@ -5,31 +5,31 @@ namespace GoogleMobileAds.Api;
 
 public static class MobileAds
 {
-    public static void Initialize(string appId) { }
+	public static void Initialize(string appId) { }
 }
 
 public class AdRequest
 {
-    public class Builder
-    {
-        public AdRequest Build() => new AdRequest();
-    }
+	public class Builder
+	{
+		public AdRequest Build() => new AdRequest();
+	}
 }
 
 public class AdSize
 {
-    public static readonly AdSize SmartBanner = new AdSize();
+	public static readonly AdSize SmartBanner = new AdSize();
 }
 
 public enum AdPosition { Bottom }
 
 public class AdFailedToLoadEventArgs : EventArgs
 {
-    public string Message;
+	public string Message;
 }
 
 public class Reward : EventArgs
 {
-    public string Type;
-    public double Amount;
+	public string Type;
+	public double Amount;
 }

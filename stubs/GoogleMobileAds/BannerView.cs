@@ -6,12 +6,12 @@ namespace GoogleMobileAds.Api;
 
 public class BannerView
 {
-    public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
-    public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+	public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
+	public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-    public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+	public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
-    public void LoadAd(AdRequest request) => UnityEngine.Engine.Later(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
-    public void Show() { }
-    public void Hide() { }
+	public void LoadAd(AdRequest request) => UnityEngine.Engine.Later(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
+	public void Show() { }
+	public void Hide() { }
 }

@@ -3,13 +3,13 @@ namespace Spine;
 
 public class AnimationState
 {
-    public float TimeScale = 1f;
+	public float TimeScale = 1f;
 
-    public void SetAnimation(int trackIndex, string animationName, bool loop) { }
+	public void SetAnimation(int trackIndex, string animationName, bool loop) { }
 }
 
 public class Skeleton
 {
-    public void SetSkin(string skinName) { }
-    public void SetSlotsToSetupPose() { }
+	public void SetSkin(string skinName) { }
+	public void SetSlotsToSetupPose() { }
 }

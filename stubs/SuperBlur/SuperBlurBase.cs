@@ -7,14 +7,14 @@ public enum RenderMode { Background, UI, OnlyUI }
 
 public static class Uniforms
 {
-    public const string _BackgroundTexture = "_BackgroundTexture";
+	public const string _BackgroundTexture = "_BackgroundTexture";
 }
 
 public class SuperBlurBase : MonoBehaviour
 {
-    public RenderMode renderMode;
-    public int downsample = 1;
-    public Material blurMaterial, UIMaterial;
+	public RenderMode renderMode;
+	public int downsample = 1;
+	public Material blurMaterial, UIMaterial;
 
-    protected void Blur(RenderTexture source, RenderTexture destination) => Graphics.Blit(source, destination, blurMaterial, 0);
+	protected void Blur(RenderTexture source, RenderTexture destination) => Graphics.Blit(source, destination, blurMaterial, 0);
 }

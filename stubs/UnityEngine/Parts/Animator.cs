@@ -3,6 +3,6 @@ namespace UnityEngine;
 
 public class Animator : Behaviour
 {
-    public void SetBool(string name, bool value) { }
-    public void SetTrigger(string name) { }
+	public void SetBool(string name, bool value) { }
+	public void SetTrigger(string name) { }
 }

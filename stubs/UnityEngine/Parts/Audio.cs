@@ -3,17 +3,17 @@ namespace UnityEngine;
 
 public class AudioClip : Object
 {
-    public AudioClip(string name = null) { this.name = name; }
+	public AudioClip(string name = null) { this.name = name; }
 }
 
 public class AudioSource : Behaviour
 {
-    public AudioClip clip;
-    public float volume = 1f;
-    public bool loop;
+	public AudioClip clip;
+	public float volume = 1f;
+	public bool loop;
 
-    public void Play() { }
-    public void Pause() { }
-    public void UnPause() { }
-    public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
+	public void Play() { }
+	public void Pause() { }
+	public void UnPause() { }
+	public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 }

@@ -3,21 +3,21 @@ namespace UnityEngine;
 
 public class ParticleSystem : Component
 {
-    public MinMaxGradient startColor = new MinMaxGradient { color = Color.white };
+	public MinMaxGradient startColor = new MinMaxGradient { color = Color.white };
 
-    public bool isPlaying { get; private set; }
-    public MainModule main => new MainModule { system = this };
+	public bool isPlaying { get; private set; }
+	public MainModule main => new MainModule { system = this };
 
-    public void Play() => isPlaying = true;
+	public void Play() => isPlaying = true;
 
-    public struct MainModule
-    {
-        internal ParticleSystem system;
-        public MinMaxGradient startColor { get => system.startColor; set => system.startColor = value; }
-    }
+	public struct MainModule
+	{
+		internal ParticleSystem system;
+		public MinMaxGradient startColor { get => system.startColor; set => system.startColor = value; }
+	}
 
-    public struct MinMaxGradient
-    {
-        public Color color;
-    }
+	public struct MinMaxGradient
+	{
+		public Color color;
+	}
 }

@@ -3,8 +3,8 @@ namespace UnityEngine;
 
 public class Rigidbody2D : Component
 {
-    public Vector2 velocity;
-    public bool isKinematic;
-    public float gravityScale = 1f;
-    public float drag;
+	public Vector2 velocity;
+	public bool isKinematic;
+	public float gravityScale = 1f;
+	public float drag;
 }
