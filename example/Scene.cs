@@ -47,7 +47,7 @@ public static class Scene
         };
         Add<AdsController>("AdsController", null);
         Add<SceneTransitionController>("SceneTransitionController", null);
-        var missions = BuildMissions();
+        BuildMissions();
 
         // The camera rig rises with the run; the camera is its child.
         var rig = Add<CameraSpeedController>("CameraRig", null);
@@ -168,7 +168,7 @@ public static class Scene
         controller.SpawnParticle = Engine.MakePrefab(Obj("SpawnParticle", null, typeof(ParticleSystem)));
     }
 
-    static MissionsController BuildMissions()
+    static void BuildMissions()
     {
         var missions = Obj("MissionsController", null, typeof(Image), typeof(AnimatedItemsUIController),
             typeof(MissionsController), typeof(MissionHistoryController)).GetComponent<MissionsController>();
@@ -217,7 +217,6 @@ public static class Scene
             Stage(3, (0, 5, 0), (1, 20, 0), (6, 1, (int)ItemType.Shield)),
             Stage(4, (2, 30, 0), (4, 15, 0), (5, 30, 0))
         };
-        return missions;
     }
 
     static HistoryStage Stage(int prize, params (int index, int value1, int value2)[] missions)
