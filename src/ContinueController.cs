@@ -44,8 +44,11 @@ public class ContinueController : MonoBehaviour
 
     public Image BlackFilter => _blackFilter ?? (_blackFilter = GetComponent<Image>());
 
+    private Sprite _potionSprite;
+
     public void Start()
     {
+        _potionSprite = SmallPotionOption.sprite;
         Hide();
     }
 
@@ -106,8 +109,12 @@ public class ContinueController : MonoBehaviour
                 VideoOption.transform.localScale = Vector3.one;
                 VideoOption.transform.rotation = Quaternion.identity;
             });
+            // An earlier prompt may have grayed or hidden the small option.
+            SmallPotionOption.gameObject.SetActive(true);
             if (CanUsePotion)
             {
+                SmallPotionOption.sprite = _potionSprite;
+                SmallPotionAmountHolder.SetActive(true);
                 SmallPotionAmount.text = "" + (int) Mathf.Pow(2, TimesUsedPotion + 1);
             }
             else

@@ -8,11 +8,12 @@ public class FacebookTremidinha : MonoBehaviour
 	public float StartTime;
 	public float WaitTime = 2.5f;
 	/// <summary>
-	/// Coroutines stop when the object is disabled, so each enable starts the shake loop again.
+	/// Coroutines stop when the object is disabled, so each enable starts the shake loop again,
+	/// once a shake still running is completed back to the rest pose.
 	/// </summary>
 	private void OnEnable()
 	{
-		DOTween.Kill(gameObject);
+		DOTween.Kill(gameObject, true);
 		StartCoroutine(Tremidinha());
 	}
 
@@ -27,6 +28,7 @@ public class FacebookTremidinha : MonoBehaviour
 			// read a scale taken mid-grow.
 			Vector3 initialScale = transform.localScale;
 			Sequence sequence = DOTween.Sequence();
+			sequence.SetTarget(gameObject);
 			sequence.Append(transform.DOScale(initialScale * 1.1f, 0.1f));
 			// The integer Random.Range excludes the max, giving 0 to 9 degrees here and -10 to -1
 			// for the negative steps.

@@ -202,14 +202,16 @@ public class GameController : MonoBehaviour {
                     ShouldStartSwipe(pos, touch.fingerId) ;
                 }
             }
-            // Other fingers that are just beginning are skipped. Any other touch still reaches the
-            // end and update logic below.
-            if (touch.fingerId != FingerId && touch.phase == TouchPhase.Began) continue;
+            // Other fingers are skipped: only the tracked finger reaches the end and update logic
+            // below.
+            if (touch.fingerId != FingerId) continue;
 
             if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
                 ShouldEndSwipe();
-                // Returns after the first ending touch so the swipe is not ended twice in one
-                // frame.
+                // The finger is released, so a new touch can claim the next swipe while another
+                // finger stays down. Returns after the first ending touch so the swipe is not
+                // ended twice in one frame.
+                FingerId = -1;
                 return;
             }
             UpdateSwipeEnd(pos);
@@ -327,11 +329,13 @@ public class GameController : MonoBehaviour {
         Destroy(spawnParticle, 4f);
 
         ClearDeathTerrain();
-        // Zeroing the swipe makes ShouldEndSwipe take the tap branch. This clears Swiping and sets
-        // the idle animation without applying force.
+        // Zeroing the swipe makes ShouldEndSwipe take the tap branch, which applies no force. It
+        // returns early while Paused, as it is here, so a drag held at death is cleared below;
+        // Undie sets the idle animation.
         StartSwipe = Vector2.zero;
         EndSwipe = Vector2.zero;
         ShouldEndSwipe();
+        Swiping = false;
         StaminaController.Instance.CurrentStamina = StaminaController.Instance.MaxStamina;
         StaminaController.Instance.UpdateBars();
         yield return new WaitForSeconds(2f);

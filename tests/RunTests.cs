@@ -122,12 +122,28 @@ public class RunTests : Play
         Host.Frames(1);
         Assert.True(Game.Swiping);
         Assert.Equal(0, Game.FingerId);
-        Input.SetTouches(Finger(0, up, TouchPhase.Ended), Finger(1, new Vector2(100, 300), TouchPhase.Stationary));
+        // Finger 1 moving does not move the swipe's end.
+        Input.SetTouches(Finger(0, up, TouchPhase.Stationary), Finger(1, new Vector2(900, 300), TouchPhase.Moved));
+        Host.Frames(1);
+        Input.SetTouches(Finger(0, up, TouchPhase.Ended), Finger(1, new Vector2(900, 300), TouchPhase.Stationary));
         Host.Frames(1);
         Assert.False(Game.Swiping);
         Assert.Equal(0f, Octopus.Rigidbody2D.velocity.x);
         Assert.True(Octopus.Rigidbody2D.velocity.y > 5f);
         Assert.Equal(1, Stamina.CurrentStamina);
+
+        // With finger 1 still held, finger 0 swipes again, to the right; finger 1 lifting ends nothing.
+        at = Host.ToScreen(Octopus.transform.position);
+        Input.SetTouches(Finger(0, at, TouchPhase.Began), Finger(1, new Vector2(900, 300), TouchPhase.Stationary));
+        Host.Frames(1);
+        Assert.True(Game.Swiping);
+        Input.SetTouches(Finger(0, at + new Vector2(400, 0), TouchPhase.Moved), Finger(1, new Vector2(900, 300), TouchPhase.Ended));
+        Host.Frames(1);
+        Assert.True(Game.Swiping);
+        Input.SetTouches(Finger(0, at + new Vector2(400, 0), TouchPhase.Ended));
+        Host.Frames(1);
+        Assert.True(Octopus.Rigidbody2D.velocity.x > 5f);
+        Assert.Equal(0, Stamina.CurrentStamina);
     }
 
     [Fact]
@@ -278,12 +294,16 @@ public class RunTests : Play
     {
         Start(() => PlayerPrefs.SetInt("pearl", 14));
         StartRun();
+        // Caught while pressing on the octopus: the revived octopus is not left mid-swipe.
+        Input.SetMouse(Host.ToScreen(Octopus.transform.position), true);
+        Host.Frames(1);
         DieOnKraken();
+        Input.SetMouse(Vector3.zero, false);
         Assert.True(Game.Paused);
         Assert.True(Host.Click("WatchVideo"));
         Assert.True(Host.Ad(true));
         Revived();
-        Assert.False(Game.GameOvered || Game.Paused);
+        Assert.False(Game.GameOvered || Game.Paused || Game.Swiping);
 
         // The video is spent for this run; pearls at a doubling price follow.
         foreach (var (price, left) in new[] { (2, 12), (4, 8), (8, 0) })

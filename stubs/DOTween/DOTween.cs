@@ -14,8 +14,13 @@ public static class DOTween
 
 	public static Sequence Sequence() => Add(new Sequence());
 
-	// Kills the tweens whose target is that object; their OnComplete does not run.
-	public static void Kill(object target) => _tweens.ForEach(t => t.dead |= ReferenceEquals(t.target, target));
+	// Kills the tweens whose target is that object; their OnComplete runs only when they are completed first.
+	public static void Kill(object target, bool complete = false) => _tweens.ForEach(t =>
+	{
+		if (!ReferenceEquals(t.target, target)) return;
+		if (complete && !t.dead) t.Run(float.PositiveInfinity);
+		t.dead = true;
+	});
 
 	internal static T Add<T>(T tween) where T : Tween { _tweens.Add(tween); return tween; }
 	internal static void Remove(Tween tween) => _tweens.Remove(tween);

@@ -8,6 +8,7 @@ namespace DG.Tweening;
 public static class ShortcutExtensions
 {
 	public static T SetEase<T>(this T t, Ease ease, float overshoot = 0f) where T : Tween { t.ease = ease; return t; }
+	public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
 	public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
 	public static void DOKill(this Component target) => DOTween.Kill(target);
 
