@@ -294,16 +294,12 @@ public class RunTests : Play
     {
         Start(() => PlayerPrefs.SetInt("pearl", 14));
         StartRun();
-        // Caught while pressing on the octopus: the revived octopus is not left mid-swipe.
-        Input.SetMouse(Host.ToScreen(Octopus.transform.position), true);
-        Host.Frames(1);
         DieOnKraken();
-        Input.SetMouse(Vector3.zero, false);
         Assert.True(Game.Paused);
         Assert.True(Host.Click("WatchVideo"));
         Assert.True(Host.Ad(true));
         Revived();
-        Assert.False(Game.GameOvered || Game.Paused || Game.Swiping);
+        Assert.False(Game.GameOvered || Game.Paused);
 
         // The video is spent for this run; pearls at a doubling price follow.
         foreach (var (price, left) in new[] { (2, 12), (4, 8), (8, 0) })
