@@ -88,7 +88,7 @@ public static class Scene
         var alert = Panel<AlertController>("AlertPanel");
         var cont = Panel<ContinueController>("ContinuePanel");
         var result = Panel<ResultController>("ResultPanel");
-        var controller = Obj("GameController", null).AddComponent<GameController>();
+        var controller = Add<GameController>("GameController", null);
 
         // Menu: high score, daily reward, missions, settings and the two cheats.
         var highScore = Add<HighScoreController>("HighScore", menuItems);
@@ -164,17 +164,16 @@ public static class Scene
         controller.MenuItemsOnGameCanvas = itemsOnGame;
         controller.MenuSound = new AudioClip("menu");
         controller.GameplaySound = new AudioClip("game");
-        controller.AguaComeco = Obj("AguaComeco", octopus.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        controller.AguaComeco = Add<ParticleSystem>("AguaComeco", octopus.transform);
         controller.SpawnParticle = Engine.MakePrefab(Obj("SpawnParticle", null, typeof(ParticleSystem)));
     }
 
     static void BuildMissions()
     {
-        var missions = Obj("MissionsController", null, typeof(Image), typeof(AnimatedItemsUIController),
-            typeof(MissionsController), typeof(MissionHistoryController)).GetComponent<MissionsController>();
+        var missions = Panel<MissionsController>("MissionsController");
+        missions.gameObject.AddComponent<MissionHistoryController>();
         var panel = missions.transform;
         missions.BlackFilter = missions.GetComponent<Image>();
-        missions.BlackFilter.enabled = false;
         missions.UiController = missions.GetComponent<AnimatedItemsUIController>();
         missions.LogicParent = Obj("MissionLogic", panel).transform;
         var items = Obj("MissionItems", panel).transform;
@@ -194,8 +193,7 @@ public static class Scene
         missions.PrizeText = Label("MissionPrize", items);
         Btn("CloseMissions", items, () => missions.Hide());
         missions.UiController.Items = Children(items);
-        var finished = new GameObject("FinishedMission", typeof(RectTransform));
-        finished.transform.SetParent(panel);
+        var finished = Obj("FinishedMission", panel, typeof(RectTransform));
         missions.FinishedTransform = (RectTransform)finished.transform;
         missions.FinishedMissionText = Label("FinishedMissionText", finished.transform);
 
@@ -335,8 +333,7 @@ public static class Scene
         result.CollectEffect.GoldText = Label("GoldAmount", result.CollectEffect.transform);
         result.CollectEffect.Particles = result.CollectEffect.gameObject.AddComponent<ParticleSystem>();
         result.MetersAmount = Label("MetersAmount", items);
-        result.CoinsCollected = new GameObject("CoinsCollected", typeof(RectTransform));
-        result.CoinsCollected.transform.SetParent(items);
+        result.CoinsCollected = Obj("CoinsCollected", items, typeof(RectTransform));
         result.CollectedAmount = Label("CollectedAmount", result.CoinsCollected.transform);
         result.DoubleCoins = Obj("DoubleCoinsOption", items);
         Btn("DoubleCoins", result.DoubleCoins.transform, () => result.UseDuplicateCoins(), () => controller.ShowDoubleAd());
@@ -425,7 +422,10 @@ public static class Scene
         var line = Obj("AnchorLine", anchor.transform, typeof(LineRenderer), typeof(AnchorLineController));
         var renderer = line.GetComponent<LineRenderer>();
         renderer.positionCount = 5;
-        for (var i = 0; i < 5; i++) renderer.SetPosition(i, new Vector3(0, 2 * i, 0));
+        for (var i = 0; i < 5; i++)
+        {
+            renderer.SetPosition(i, new Vector3(0, 2 * i, 0));
+        }
         line.GetComponent<AnchorLineController>().Line = renderer;
     }
 
@@ -438,7 +438,10 @@ public static class Scene
     static GameObject Obj(string name, Transform parent, params Type[] types)
     {
         var go = new GameObject(name, types);
-        if (parent != null) go.transform.SetParent(parent);
+        if (parent != null)
+        {
+            go.transform.SetParent(parent);
+        }
         return go;
     }
 
@@ -467,7 +470,10 @@ public static class Scene
     static Button Btn(string name, Transform parent, params UnityAction[] calls)
     {
         var button = Obj(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>();
-        foreach (var call in calls) button.onClick.AddListener(call);
+        foreach (var call in calls)
+        {
+            button.onClick.AddListener(call);
+        }
         return button;
     }
 

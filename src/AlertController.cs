@@ -17,6 +17,8 @@ public class AlertController : MonoBehaviour
 
 	private Action _confirmAction;
 	private bool _wasModalOpen;
+	private AnimatedItemsUIController _uiController;
+	private Image _blackFilter;
 
 	private AnimatedItemsUIController UiController
 	{
@@ -99,7 +101,4 @@ public class AlertController : MonoBehaviour
 		BlackFilter.enabled = false;
 		UiController.HideNormal();
 	}
-
-	private AnimatedItemsUIController _uiController;
-	private Image _blackFilter;
 }

@@ -15,12 +15,15 @@ public static class DOTween
 	public static Sequence Sequence() => Add(new Sequence());
 
 	// Kills the tweens whose target is that object; their OnComplete runs only when they are completed first.
-	public static void Kill(object target, bool complete = false) => _tweens.ForEach(t =>
+	public static void Kill(object target, bool complete = false)
 	{
-		if (!ReferenceEquals(t.target, target)) return;
-		if (complete && !t.dead) t.Run(float.PositiveInfinity);
-		t.dead = true;
-	});
+		foreach (var t in _tweens.ToArray())
+		{
+			if (!ReferenceEquals(t.target, target)) continue;
+			if (complete && !t.dead) t.Run(float.PositiveInfinity);
+			t.dead = true;
+		}
+	}
 
 	internal static T Add<T>(T tween) where T : Tween { _tweens.Add(tween); return tween; }
 	internal static void Remove(Tween tween) => _tweens.Remove(tween);

@@ -15,7 +15,7 @@ public static class EzMsg
 	// The answer of the first component of go that implements T, or fallback when there is none.
 	public static R Request<T, R>(this GameObject go, Func<T, R> request, R fallback)
 	{
-		var all = go.GetComponents<T>();
-		return all.Length > 0 ? request(all[0]) : fallback;
+		var c = go.GetComponent<T>();
+		return c != null ? request(c) : fallback;
 	}
 }

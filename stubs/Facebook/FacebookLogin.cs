@@ -14,5 +14,4 @@ public static class FacebookLogin
 	}
 
 	public static void LogOut() => IsLoggedIn = false;
-	internal static void ResetState() => IsLoggedIn = false;
 }

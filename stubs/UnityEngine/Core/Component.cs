@@ -5,12 +5,10 @@ public class Component : Object
 {
 	public GameObject gameObject { get; internal set; }
 	public Transform transform => gameObject.transform;
-	public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 	public override string name { get => gameObject.name; set => gameObject.name = value; }
 
 	internal override bool IsDoomed => base.IsDoomed || gameObject.IsDoomed;
 
 	public bool CompareTag(string tag) => gameObject.tag == tag;
 	public T GetComponent<T>() => gameObject.GetComponent<T>();
-	public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 }

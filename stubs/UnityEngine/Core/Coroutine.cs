@@ -1,12 +1,10 @@
-// Stands in for UnityEngine's YieldInstruction, Coroutine and WaitForSeconds.
+// Stands in for UnityEngine's Coroutine and WaitForSeconds.
 using System.Collections;
 
 namespace UnityEngine;
 
-public class YieldInstruction { }
-
 // A running coroutine; Engine steps it once a frame when it is due.
-public sealed class Coroutine : YieldInstruction
+public sealed class Coroutine
 {
 	internal readonly MonoBehaviour owner;
 	internal readonly IEnumerator routine;
@@ -21,7 +19,7 @@ public sealed class Coroutine : YieldInstruction
 	}
 }
 
-public sealed class WaitForSeconds : YieldInstruction
+public sealed class WaitForSeconds
 {
 	internal readonly float seconds;
 

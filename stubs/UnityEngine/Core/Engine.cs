@@ -110,7 +110,7 @@ public static class Engine
 		Physics2D.ResetState();
 		DG.Tweening.DOTween.ResetState();
 		GoogleMobileAds.Api.RewardBasedVideoAd.ResetState();
-		Facebook.FacebookLogin.ResetState();
+		Facebook.FacebookLogin.LogOut();
 	}
 
 	// Runs the action at the start of the next Frame, after the pending scene load.
@@ -155,8 +155,8 @@ public static class Engine
 		else Refresh(b);
 	}
 
-	// Awake when first active, then OnEnable/OnDisable as the behaviour turns active and enabled or
-	// not; an inactive object's coroutines stop.
+	// Awake when first active, then OnEnable each time the behaviour turns active and enabled; an
+	// inactive object's coroutines stop.
 	internal static void Refresh(Behaviour b)
 	{
 		if (b.destroyed || b.pendingWake) return;
@@ -164,7 +164,7 @@ public static class Engine
 		if (!go.activeInHierarchy)
 		{
 			if (b is MonoBehaviour m) StopCoroutines(m);
-			if (b.live) { b.live = false; Send(b, "OnDisable"); }
+			b.live = false;
 			return;
 		}
 		if (!b.awoken)
@@ -176,7 +176,7 @@ public static class Engine
 		if (b._enabled != b.live)
 		{
 			b.live = b._enabled;
-			Send(b, b.live ? "OnEnable" : "OnDisable");
+			if (b.live) Send(b, "OnEnable");
 		}
 	}
 
@@ -246,12 +246,12 @@ public static class Engine
 		else obj.destroyed = true;
 	}
 
-	// OnDisable if it was enabled, then OnDestroy if it woke.
+	// OnDestroy if it woke.
 	private static void Kill(Component c)
 	{
 		if (!(c is Behaviour b) || b.destroyed) return;
 		if (b is MonoBehaviour m) StopCoroutines(m);
-		if (b.live) { b.live = false; Send(b, "OnDisable"); }
+		b.live = false;
 		if (b.awoken) Send(b, "OnDestroy");
 	}
 

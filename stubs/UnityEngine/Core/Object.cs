@@ -38,8 +38,7 @@ public class Object
 
 	public static void DontDestroyOnLoad(Object target)
 	{
-		var go = target as GameObject ?? (target as Component)?.gameObject;
-		if (go != null) go.transform.root.gameObject.kept = true;
+		if (target is GameObject go) go.transform.root.gameObject.kept = true;
 	}
 
 	// Components of type T (a class or an interface) on live, active scene objects.
@@ -57,8 +56,7 @@ public class Object
 	// copies, then wakes the copy.
 	private static T Clone<T>(T original, Transform parent, (Vector3 position, Quaternion rotation)? at) where T : Object
 	{
-		var src = original as GameObject ?? (original as Component)?.gameObject
-			?? throw new ArgumentException("Instantiate copies GameObjects and components");
+		var src = original as GameObject ?? throw new ArgumentException("Instantiate copies GameObjects");
 		var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 		Engine.hold++;
 		try

@@ -30,7 +30,6 @@ public class Transform : Component
 		set => _rotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
 	}
 
-	public Vector3 eulerAngles => rotation.eulerAngles;
 	public Vector3 right => rotation * Vector3.right;
 	public Vector3 forward => rotation * Vector3.forward;
 

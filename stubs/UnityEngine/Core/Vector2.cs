@@ -17,9 +17,7 @@ public struct Vector2
 
 	public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 	public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-	public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
 	public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-	public static Vector2 operator *(float d, Vector2 a) => a * d;
 	public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 	// Equal when closer than about 1e-5, as the engine compares vectors.
 	public static bool operator ==(Vector2 a, Vector2 b) => ((Vector3)(a - b)).sqrMagnitude < 1e-10f;

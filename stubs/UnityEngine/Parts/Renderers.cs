@@ -9,7 +9,6 @@ public class Renderer : Component
 public class SpriteRenderer : Renderer
 {
 	public Sprite sprite;
-	public Color color = Color.white;
 }
 
 public class MeshRenderer : Renderer { }
