@@ -66,10 +66,9 @@ public class AnchorController : MonoBehaviour
 		
 		// Only the y of the top screen edge is used, keeping the marker 3 units below it above the
 		// anchor.
-		var topRight = GameController.Instance.MainCamera.ScreenToWorldPoint(new Vector3(0f, Screen.height, 0f));
+		var topLeft = GameController.Instance.MainCamera.ScreenToWorldPoint(new Vector3(0f, Screen.height, 0f));
 
-		var vector3 = new Vector3(transform.position.x, topRight.y - 3f, 0f);
-		WarningObject.transform.position = vector3;
+		WarningObject.transform.position = new Vector3(transform.position.x, topLeft.y - 3f, 0f);
 
 		_actualBlinkTime -= Time.deltaTime;
 		if (_actualBlinkTime <= 0)

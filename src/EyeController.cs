@@ -13,8 +13,8 @@ public class EyeController : MonoBehaviour
     private void Update()
     {
         var target = GameController.Instance.OctopusController.transform.position;
-        var Pos = target - transform.position;
-        var Rot = Mathf.Atan2(Pos.y, Pos.x) * Mathf.Rad2Deg - 90;
-        transform.rotation = Quaternion.Euler(0, 0, Rot);
+        var direction = target - transform.position;
+        var angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg - 90;
+        transform.rotation = Quaternion.Euler(0, 0, angle);
     }
 }

@@ -124,8 +124,7 @@ public class MenuConfigController : MonoBehaviour
 	public void ToggleWaterEffect()
 	{
 		// Turning performance mode on asks for confirmation first; turning it off applies at once.
-		bool burguerSound = !PerformanceMode;
-		if (burguerSound)
+		if (!PerformanceMode)
 		{
 			LanguageModal modal = LanguageController.Instance.ActualLanguage.PerformanceModal;
 			AlertController.Instance.

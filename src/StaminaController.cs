@@ -42,9 +42,8 @@ public class StaminaController : MonoBehaviour
         {
             Instance = this;
 
-            var currentStamina = InventoryManager.Instance.Stamina;
             // The maximum comes from the inventory; back slots past it are drawn at half alpha.
-            MaxStamina = currentStamina;
+            MaxStamina = InventoryManager.Instance.Stamina;
             for (var i = 0; i < BackStamina.Length; i++)
             {
                 var image = BackStamina[i];
