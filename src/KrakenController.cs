@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class KrakenController : MonoBehaviour
 {
-    private Camera _camera;
-
     public Camera Camera => Camera.main;
 
     private void Start()

@@ -155,7 +155,7 @@ public class MissionsController : MonoBehaviour
 
             var missionLogic = Instantiate(PossibleMissions[toPick], LogicParent);
 
-            MissionHolders[i].Reference = missionLogic.gameObject;
+            MissionHolders[i].Reference = missionLogic;
 
             MissionLogic.Add(missionLogic);
         }
@@ -185,7 +185,7 @@ public class MissionsController : MonoBehaviour
 
             var missionLogic = Instantiate(PossibleMissions[toPick], LogicParent);
 
-            MissionHolders[i].Reference = missionLogic.gameObject;
+            MissionHolders[i].Reference = missionLogic;
 
             MissionLogic.Add(missionLogic);
         }
@@ -435,7 +435,7 @@ public class MissionsController : MonoBehaviour
 
             var missionLogic = Instantiate(PossibleMissions[missionIndex], LogicParent);
 
-            MissionHolders[i].Reference = missionLogic.gameObject;
+            MissionHolders[i].Reference = missionLogic;
 
             MissionLogic.Add(missionLogic);
         }

@@ -79,7 +79,6 @@ public class OctopusController : MonoBehaviour
     {
       var pos = transform.position;
       LineController.LineBase.position = pos;
-      LineController.LineBase.position = pos;
       LineController.Line.enabled = false;
       SemiCircle.enabled = false;
 
@@ -123,7 +122,6 @@ public class OctopusController : MonoBehaviour
     else
     {
       var pos = transform.position;
-      LineController.LineBase.position = pos;
       LineController.LineBase.position = pos;
       LineController.Line.enabled = false;
       SemiCircle.enabled = false;

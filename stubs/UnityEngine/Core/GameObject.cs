@@ -12,7 +12,6 @@ public class GameObject : Object
 	public string tag { get; set; } = "Untagged";
 	public int layer { get; set; }
 	public Transform transform { get; }
-	public GameObject gameObject => this;
 	public bool activeSelf => active;
 	public bool activeInHierarchy => !destroyed && active && (transform.parent is Transform p ? p.gameObject.activeInHierarchy : !prefab);
 
