@@ -1,4 +1,3 @@
-using DG.Tweening;
 using Facebook;
 using UnityEngine;
 using UnityEngine.UI;

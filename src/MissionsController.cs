@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Ez.Msg;
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

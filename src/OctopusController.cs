@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using DG.Tweening;
-using Spine;
 using Spine.Unity;
 using UnityEngine;
-using AnimationState = Spine.AnimationState;
 
 public class OctopusController : MonoBehaviour
 {
