@@ -425,7 +425,7 @@ public class GameController : MonoBehaviour {
         float lastDistance = Mathf.Infinity;
         for (int i = 0; i < TerrainParent.childCount; i++) {
             var tr = TerrainParent.GetChild(i);
-            float distance = Mathf.Abs(MainCamera.transform.position.y - tr.transform.position.y);
+            float distance = Mathf.Abs(MainCamera.transform.position.y - tr.position.y);
             // Keeps the child closest to the camera vertically. A tie replaces the earlier child
             // because the check is >, not >=.
             if (distance > lastDistance) continue;
@@ -438,9 +438,9 @@ public class GameController : MonoBehaviour {
             Destroy(TerrainParent.GetChild(i).gameObject);
         }
         var pos = new Vector3(0, MainCamera.transform.position.y, 0);
-        var ret = Instantiate(TerrainManager.Instace.DefaultTerrain, TerrainParent);
-        LastTerrainTransform = ret.transform;
-        ret.transform.position = pos;
+        var terrainObj = Instantiate(TerrainManager.Instace.DefaultTerrain, TerrainParent);
+        LastTerrainTransform = terrainObj.transform;
+        terrainObj.transform.position = pos;
     }
 
     public void ShowMissions() {
