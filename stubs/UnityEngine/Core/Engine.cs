@@ -48,7 +48,7 @@ public static class Engine
 		return go;
 	}
 
-	public static void Frame(float deltaTime = 1f / 60f)
+	public static void Frame(float deltaTime)
 	{
 		_frame++;
 		_now += deltaTime;
